@@ -1,0 +1,189 @@
+namespace Obsalin
+{
+	public class AppSettings
+	{
+		private string _phoneFormat;
+
+		private string _filterPhoneInitial;
+
+		private string _username;
+
+		private string _password;
+
+		private bool _isSaveOnlyHasPhone;
+
+		private int _intervalListMin;
+
+		private int _intervalListMax;
+
+		private int _intervalNextPageMin;
+
+		private int _intervalNextPageMax;
+
+		private int _intervalDetailMin;
+
+		private int _intervalDetailMax;
+
+		private string _filterUrls;
+
+		public string PhoneFormat
+		{
+			get
+			{
+				return _phoneFormat;
+			}
+			set
+			{
+				_phoneFormat = value;
+			}
+		}
+
+		public string FilterPhoneInitial
+		{
+			get
+			{
+				return _filterPhoneInitial;
+			}
+			set
+			{
+				_filterPhoneInitial = value;
+			}
+		}
+
+		public string Username
+		{
+			get
+			{
+				return _username;
+			}
+			set
+			{
+				_username = value;
+			}
+		}
+
+		public string Password
+		{
+			get
+			{
+				return _password;
+			}
+			set
+			{
+				_password = value;
+			}
+		}
+
+		public bool IsSaveOnlyHasPhone
+		{
+			get
+			{
+				return _isSaveOnlyHasPhone;
+			}
+			set
+			{
+				_isSaveOnlyHasPhone = value;
+			}
+		}
+
+		public int IntervalListMin
+		{
+			get
+			{
+				return _intervalListMin;
+			}
+			set
+			{
+				_intervalListMin = value;
+			}
+		}
+
+		public int IntervalListMax
+		{
+			get
+			{
+				return _intervalListMax;
+			}
+			set
+			{
+				_intervalListMax = value;
+			}
+		}
+
+		public int IntervalNextPageMin
+		{
+			get
+			{
+				return _intervalNextPageMin;
+			}
+			set
+			{
+				_intervalNextPageMin = value;
+			}
+		}
+
+		public int IntervalNextPageMax
+		{
+			get
+			{
+				return _intervalNextPageMax;
+			}
+			set
+			{
+				_intervalNextPageMax = value;
+			}
+		}
+
+		public int IntervalDetailMin
+		{
+			get
+			{
+				return _intervalDetailMin;
+			}
+			set
+			{
+				_intervalDetailMin = value;
+			}
+		}
+
+		public int IntervalDetailMax
+		{
+			get
+			{
+				return _intervalDetailMax;
+			}
+			set
+			{
+				_intervalDetailMax = value;
+			}
+		}
+
+		public string FilterUrls
+		{
+			get
+			{
+				return _filterUrls;
+			}
+			set
+			{
+				_filterUrls = value;
+			}
+		}
+
+		public AppSettings()
+		{
+			PhoneFormat = Module1.SERT("", 1617845457);
+			FilterPhoneInitial = Module1.SERT("झकचकघकखकग", 830015790);
+			Username = "";
+			Password = "";
+			IsSaveOnlyHasPhone = false;
+			IntervalListMin = 1;
+			IntervalListMax = 5;
+			IntervalNextPageMin = 1;
+			IntervalNextPageMax = 5;
+			IntervalDetailMin = 1;
+			IntervalDetailMax = 5;
+			FilterUrls = Module1.SERT("", 1983966315);
+		}
+	}
+}
