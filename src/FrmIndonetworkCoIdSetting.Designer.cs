@@ -13,7 +13,7 @@ namespace Obsalin
 
         void InitializeComponent()
         {
-            var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown };
+            var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false };
             panel.Controls.AddRange(new Control[] {
                 new Label { Text = "Next page interval (s), min / max", AutoSize = true }, IntervalNextPageMin, IntervalNextPageMax,
                 new Label { Text = "Detail interval (s), min / max", AutoSize = true }, IntervalDetailMin, IntervalDetailMax,

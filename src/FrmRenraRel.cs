@@ -146,16 +146,11 @@ namespace Obsalin
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
-                    ExportCsv(dialog.FileName);
+                    Func<string, string> cell = v => "\"" + (v ?? "").Replace("\"", "\"\"") + "\"";
+                    var rows = Result.Datas.Select(l => string.Join(",", new[] { l.Name, l.Phone, l.Address, l.Url }.Select(cell)));
+                    File.WriteAllLines(dialog.FileName, new[] { "Name,Phone,Address,Url" }.Concat(rows));
                 }
             }
-        }
-
-        internal void ExportCsv(string path)
-        {
-            Func<string, string> cell = v => "\"" + (v ?? "").Replace("\"", "\"\"") + "\"";
-            var rows = Result.Datas.Select(l => string.Join(",", new[] { l.Name, l.Phone, l.Address, l.Url }.Select(cell)));
-            File.WriteAllLines(path, new[] { "Name,Phone,Address,Url" }.Concat(rows));
         }
 
         void ApplyByStatus()

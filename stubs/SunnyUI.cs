@@ -51,7 +51,6 @@ namespace Sunny.UI
             AcceptButton = BtnOK;
             CancelButton = BtnCancel;
             StartPosition = FormStartPosition.CenterParent;
-            AutoSize = true;
         }
     }
 

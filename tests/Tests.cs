@@ -99,6 +99,11 @@ public class FrmRenraRelTests : IClassFixture<Site>, IDisposable
         click();
     }
 
+    static IEnumerable<Control> Descendants(Control control)
+    {
+        return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+    }
+
     void IsReady()
     {
         Until(() => !frm.Session.IsProcessing && frm.BtnProses.Text == BaseConfig<CT>.Current.Start);
@@ -187,7 +192,13 @@ public class FrmRenraRelTests : IClassFixture<Site>, IDisposable
         Open(Saved(0, "101"));
         Until(() => frm.Result.Datas.Count == 1);
         var file = Path.Combine(Dir, "leads.csv");
-        frm.ExportCsv(file);
+        File.Delete(file);
+        Answer(d =>
+        {
+            var all = Descendants(d).ToList();
+            all.OfType<ComboBox>().First(c => c.Text == "leads.csv").Text = file;
+            all.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+        }, frm.BtnExportToExcel.PerformClick);
         Assert.Equal(new[] { "Name,Phone,Address,Url", $"\"Company 101\",\"+62 21 5550101\",\"Jl. Merdeka 1, Jakarta\",\"{Site.Url}company-101/\"" }, File.ReadAllLines(file));
     }
 }
