@@ -75,6 +75,7 @@ namespace Obsalin
                     {
                         AddLog(Module1.SERT("覧見覴覸覥", 1386196092), Module1.SERT("ﶵﶒﶚﶓ", 1911881212), true);
                         StopScrape();
+                        return;
                     }
 
                     row = 4;

@@ -91,6 +91,7 @@ namespace Obsalin
 			{
 				string message = string.Format(global::Module1.SERT("", 122540829), step, ex.Message);
 				AddLog(message, global::Module1.SERT("\uEFFD\uEFCA\uEFCA\uEFD7\uEFCA", 1012330424), true);
+				StopScrape();
 			}
 		}
 	}

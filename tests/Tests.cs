@@ -107,7 +107,7 @@ public class FrmRenraRelTests : IClassFixture<Site>, IDisposable
     void IsReady()
     {
         Until(() => !frm.Session.IsProcessing && frm.BtnProses.Text == BaseConfig<CT>.Current.Start);
-        Assert.True(frm.Category.Enabled && frm.SaveToList.Enabled && frm.BtnOtherOptions.Enabled);
+        Assert.True(frm.BtnProses.Enabled && frm.Category.Enabled && frm.SaveToList.Enabled && frm.BtnOtherOptions.Enabled);
         Assert.False(frm.Progres.Visible);
     }
 
@@ -124,6 +124,7 @@ public class FrmRenraRelTests : IClassFixture<Site>, IDisposable
         frm.SaveToList.Nodes.Add("1", "List").Checked = true;
         frm.BtnProses.PerformClick();
         Assert.Equal(BaseConfig<CT>.Current.Starting, frm.Log.Datas.First().Message);
+        IsReady();
     }
 
     [Fact]
