@@ -12,7 +12,7 @@ namespace Obsalin
     {
         private async Task ProcessAsync()
         {
-            int row = 0;
+            int step = 0;
 
             DataList item = new DataList();
 
@@ -20,7 +20,7 @@ namespace Obsalin
             {
                 while (true)
                 {
-                    row = 2;
+                    step = 2;
 
                     if (IsDevelopment)
                     {
@@ -31,70 +31,70 @@ namespace Obsalin
                         App.IsiListKode(ToolId, 201, "maxlength", "140");
                     }
 
-                    string kb = App.ProsesCode(ToolId, "//*[contains(concat(' ', @class, ' '),' c2fa36411fa54b6396ce2c91df309b79 ')]//ancestor::tr[1]//following-sibling::tr");
-                    if (kb.IsNullOrEmpty())
+                    string rowsXPath = App.ProsesCode(ToolId, "//*[contains(concat(' ', @class, ' '),' c2fa36411fa54b6396ce2c91df309b79 ')]//ancestor::tr[1]//following-sibling::tr");
+                    if (rowsXPath.IsNullOrEmpty())
                     {
-                        kb = "";
+                        rowsXPath = "";
                     }
 
-                    string kc = App.ProsesCode(ToolId, Module1.SERT("฿ฝฌิฑซฌวิฑซฌัฌฝต", 360975992));
-                    if (kc.IsNullOrEmpty())
+                    string itemsXPath = App.ProsesCode(ToolId, Module1.SERT("฿ฝฌิฑซฌวิฑซฌัฌฝต", 360975992));
+                    if (itemsXPath.IsNullOrEmpty())
                     {
-                        kc = "";
+                        itemsXPath = "";
                     }
 
-                    string kd = App.ProsesCode(ToolId, "//*[contains(concat(' ', @class, ' '),' c2fa36411fa54b6396ce2c91df309b79 ')]//ancestor::tr[1]//following-sibling::tr//a");
-                    if (kd.IsNullOrEmpty())
+                    string nameXPath = App.ProsesCode(ToolId, "//*[contains(concat(' ', @class, ' '),' c2fa36411fa54b6396ce2c91df309b79 ')]//ancestor::tr[1]//following-sibling::tr//a");
+                    if (nameXPath.IsNullOrEmpty())
                     {
-                        kd = "";
+                        nameXPath = "";
                     }
 
-                    string ke = App.ProsesCode(ToolId, "//*[contains(concat(' ', @class, ' '),' d35a6645bcbf49f3a4bf9885ef5db5ee ')]//div//div[contains(concat(' ', @class, ' '),' srp-card__content ')]");
-                    if (ke.IsNullOrEmpty())
+                    string cardsXPath = App.ProsesCode(ToolId, "//*[contains(concat(' ', @class, ' '),' d35a6645bcbf49f3a4bf9885ef5db5ee ')]//div//div[contains(concat(' ', @class, ' '),' srp-card__content ')]");
+                    if (cardsXPath.IsNullOrEmpty())
                     {
-                        ke = "";
+                        cardsXPath = "";
                     }
 
-                    string kf = App.ProsesCode(ToolId, "//*[contains(concat(' ', @class, ' '),' d588d36df2b64ed69448cd0072a01deb ')]//a");
-                    if (kf.IsNullOrEmpty())
+                    string pageLinksXPath = App.ProsesCode(ToolId, "//*[contains(concat(' ', @class, ' '),' d588d36df2b64ed69448cd0072a01deb ')]//a");
+                    if (pageLinksXPath.IsNullOrEmpty())
                     {
-                        kf = "";
+                        pageLinksXPath = "";
                     }
 
-                    row = 3;
-                    var item1 = await WebView2Helper.WaitElementSafe(Driver, kb, true, 30000);
-                    if (item1 == null)
+                    step = 3;
+                    var firstRow = await WebView2Helper.WaitElementSafe(Driver, rowsXPath, true, 30000);
+                    if (firstRow == null)
                     {
                         AddLog(Module1.SERT("硥硠硖硧硥", 1098607417), Module1.SERT("⭃⭤⭬⭥", 303246090), true);
                         StopScrape();
                         return;
                     }
-                    var arr = await item1.XPathAsync(kc);
+                    var items = await firstRow.XPathAsync(itemsXPath);
 
-                    if (arr.Length == 0)
+                    if (items.Length == 0)
                     {
                         AddLog(Module1.SERT("覧見覴覸覥", 1386196092), Module1.SERT("ﶵﶒﶚﶓ", 1911881212), true);
                         StopScrape();
                         return;
                     }
 
-                    row = 4;
-                    foreach (var obj in arr)
+                    step = 4;
+                    foreach (var listItem in items)
                     {
                         if (Session.Targets.Count >= Session.TargetLimit)
                             break;
 
-                        await obj.EvaluateFunctionAsync(Module1.SERT("讧讳讽讻讧讯", 446033516));
+                        await listItem.EvaluateFunctionAsync(Module1.SERT("讧讳讽讻讧讯", 446033516));
 
-                        row = 5;
-                        var names = await obj.XPathAsync(kd);
+                        step = 5;
+                        var names = await listItem.XPathAsync(nameXPath);
                         if (names.Length > 0)
                         {
                             item.Name = await names[0].GetInnerTextAsync();
                             item.Url = await names[0].GetAttributeAsync(Module1.SERT("耎耔考耀", 1694269542));
                         }
 
-                        row = 7;
+                        step = 7;
                         if (!string.IsNullOrEmpty(item.Url))
                         {
                             if (item.Name.IsNullOrEmpty())
@@ -106,14 +106,14 @@ namespace Obsalin
 
                             if (!string.IsNullOrEmpty(extId))
                             {
-                                string[] kw = extId.Split(Module1.SERT("뚴", 2059450009), StringSplitOptions.None);
-                                if (kw.Length > 1)
+                                string[] urlParts = extId.Split(Module1.SERT("뚴", 2059450009), StringSplitOptions.None);
+                                if (urlParts.Length > 1)
                                 {
-                                    extId = kw[1];
+                                    extId = urlParts[1];
                                 }
                             }
 
-                            row = 8;
+                            step = 8;
                             if (Session.Targets.Where(t => t.ExtId == extId).Count() == 0)
                             {
                                 if (item.Url.StartsWith(Module1.SERT("\uFFD1", 761004030)))
@@ -125,60 +125,59 @@ namespace Obsalin
                         }
                     }
 
-                    row = 9;
+                    step = 9;
                     if (Session.IsDebug) AddLog(
-                    string.Format(Module1.SERT("䤧䤴䤦䤫䤢䤩䤤ㄧ㔴{0}中串丩丠串丣丨丩ㄧ၄ህ䤴䤦䤫䤢䤩䤤{1}中串一丩与串丨 {2}", 688797037), Session.Page, arr.Length, Session.Targets.Count),
+                    string.Format(Module1.SERT("䤧䤴䤦䤫䤢䤩䤤ㄧ㔴{0}中串丩丠串丣丨丩ㄧ၄ህ䤴䤦䤫䤢䤩䤤{1}中串一丩与串丨 {2}", 688797037), Session.Page, items.Length, Session.Targets.Count),
                     Module1.SERT("辭辊辂辋", 1382060004), true);
 
-                    row = 10;
-                    var itemHtmlRes = await WebView2Helper.FindElementsSafe(Driver, ke, true);
+                    step = 10;
+                    var cards = await WebView2Helper.FindElementsSafe(Driver, cardsXPath, true);
 
-                    if (itemHtmlRes.Length == 0)
+                    if (cards.Length == 0)
                     {
                         AddLog(Sunny.UI.BaseConfig<CT>.Current.LimitResults, Module1.SERT("辈辯辧辮", 183734209), true);
                         return;
                     }
 
-                    row = 11;
+                    step = 11;
                     if (Session.Targets.Count < Session.TargetLimit)
                     {
-                        row = 12;
-                        var item2 = await itemHtmlRes.Last().XPathAsync(kf);
-                        if (item2.Length > 0)
+                        step = 12;
+                        var pageLinks = await cards.Last().XPathAsync(pageLinksXPath);
+                        if (pageLinks.Length > 0)
                         {
-                            row = 13;
-                            var item3 = item2.Last();
+                            step = 13;
+                            var lastPageLink = pageLinks.Last();
 
-                            string la = await item3.EvaluateFunctionAsync<string>(
+                            string pageNo = await lastPageLink.EvaluateFunctionAsync<string>(
                                     Module1.SERT("ᖋᗎᗓᗐᗎᖋᗀᖇᖀᖀᖋᖜᖺᖋᖖᖚ", 440407534),
-                                    new object[] { item2[0] }
+                                    new object[] { pageLinks[0] }
                                 );
 
-                            row = 14;
-                            int lb = int.Parse(la) + 1;
-                            la = lb.ToString();
+                            step = 14;
+                            pageNo = (int.Parse(pageNo) + 1).ToString();
 
                             if (IsDevelopment)
                             {
                                 App.IsiListKode(ToolId, 201, Module1.SERT("", 25174186), Module1.SERT("", 1453562094));
                             }
 
-                            string lc = App.ProsesCode(ToolId, Module1.SERT("", 2076030538));
-                            if (lc.IsNullOrEmpty())
+                            string nextPageXPath = App.ProsesCode(ToolId, Module1.SERT("", 2076030538));
+                            if (nextPageXPath.IsNullOrEmpty())
                             {
-                                lc = Module1.SERT("", 1555361096);
-                                lc = lc.Replace(Module1.SERT("ႛႰႁႇႅႩႎႝ", 2073039072), la);
+                                nextPageXPath = Module1.SERT("", 1555361096);
+                                nextPageXPath = nextPageXPath.Replace(Module1.SERT("ႛႰႁႇႅႩႎႝ", 2073039072), pageNo);
                             }
                             else
                             {
-                                lc = lc.Replace(Module1.SERT("", 561302838), la);
+                                nextPageXPath = nextPageXPath.Replace(Module1.SERT("", 561302838), pageNo);
                             }
 
-                            row = 15;
-                            var itemArrayNext = await itemHtmlRes.Last().XPathAsync(lc);
+                            step = 15;
+                            var itemArrayNext = await cards.Last().XPathAsync(nextPageXPath);
                             if (itemArrayNext.Length > 0)
                             {
-                                row = 16;
+                                step = 16;
                                 var itemNext = itemArrayNext[0];
 
                                 await itemNext.EvaluateFunctionAsync(
@@ -206,7 +205,7 @@ namespace Obsalin
             }
             catch (Exception ex)
             {
-                AddLog(string.Format(Module1.SERT("ﶡﶂﶊﶃﶡﶆﶌﶌﶡﶆﶛﶛﶡ﶐ﶓﶜﶓﶄﶛﶓﶜﶖ", 586673774), row, ex.Message), Module1.SERT("\uE9A6\uE991\uE991\uE98C\uE991", 1352853987), true);
+                AddLog(string.Format(Module1.SERT("ﶡﶂﶊﶃﶡﶆﶌﶌﶡﶆﶛﶛﶡ﶐ﶓﶜﶓﶄﶛﶓﶜﶖ", 586673774), step, ex.Message), Module1.SERT("\uE9A6\uE991\uE991\uE98C\uE991", 1352853987), true);
             }
         }
     }
