@@ -35,31 +35,31 @@ namespace Obsalin
 				Session.IsDebug = IsDebug.Checked;
 				Session.IsLoadImage = IsLoadImages.Checked;
 				step = 4;
-				Session.LastProcess = global::Module1.SERT("", 1319321859);
-				AddLog(BaseConfig<CT>.Current.Starting, global::Module1.SERT("\uF5C0\uF5E7\uF5EF\uF5E6", 1032648073), true);
+				Session.LastProcess = Module1.SERT("", 1319321859);
+				AddLog(BaseConfig<CT>.Current.Starting, Module1.SERT("\uF5C0\uF5E7\uF5EF\uF5E6", 1032648073), true);
 				if (frmMenuCallSite == null)
 				{
-					frmMenuCallSite = CallSite<Action<CallSite, object, Account, string>>.Create(Binder.InvokeMember(CSharpBinderFlags.ResultDiscarded, global::Module1.SERT("", 543985825), null, typeof(FrmRenraRel), new CSharpArgumentInfo[]
+					frmMenuCallSite = CallSite<Action<CallSite, object, Account, string>>.Create(Binder.InvokeMember(CSharpBinderFlags.ResultDiscarded, Module1.SERT("", 543985825), null, typeof(FrmRenraRel), new CSharpArgumentInfo[]
 					{
 						CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.None, null),
 						CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType, null),
 						CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType | CSharpArgumentInfoFlags.Constant, null)
 					}));
 				}
-				frmMenuCallSite.Target(frmMenuCallSite, FrmMenu, Account, global::Module1.SERT("\u016B", 692846939));
+				frmMenuCallSite.Target(frmMenuCallSite, FrmMenu, Account, Module1.SERT("\u016B", 692846939));
 				Log.ClearData();
 				Result.ClearData();
 				Session.Targets.Clear();
-				if (LimitResults.Text == global::Module1.SERT("\uE409", 1121444921))
+				if (LimitResults.Text == Module1.SERT("\uE409", 1121444921))
 				{
-					LimitResults.Text = global::Module1.SERT("\uF422\uF423", 40956947);
+					LimitResults.Text = Module1.SERT("\uF422\uF423", 40956947);
 				}
 				Session.SearchKeyword = "";
 				Session.Category = Category.Text;
 				Session.TargetLimit = Convert.ToInt32(LimitResults.Text);
-				Session.ListIds = TreeviewHelper.Descendants(SaveToList.Nodes).Where((TreeNode n) => n.Checked).Select((TreeNode n) => n.Name)
+				Session.ListIds = TreeviewHelper.Descendants(SaveToList.Nodes).Where(n => n.Checked).Select(n => n.Name)
 					.ToList();
-				Session.ListIdsStr = TreeviewHelper.Descendants(SaveToList.Nodes).Where((TreeNode n) => n.Checked).Select((TreeNode n) => n.Text)
+				Session.ListIdsStr = TreeviewHelper.Descendants(SaveToList.Nodes).Where(n => n.Checked).Select(n => n.Text)
 					.ToList();
 				Session.IsDebug = IsDebug.Checked;
 				Category.Enabled = false;
@@ -89,8 +89,8 @@ namespace Obsalin
 			}
 			catch (Exception ex)
 			{
-				string message = string.Format(global::Module1.SERT("", 122540829), step, ex.Message);
-				AddLog(message, global::Module1.SERT("\uEFFD\uEFCA\uEFCA\uEFD7\uEFCA", 1012330424), true);
+				string message = string.Format(Module1.SERT("", 122540829), step, ex.Message);
+				AddLog(message, Module1.SERT("\uEFFD\uEFCA\uEFCA\uEFD7\uEFCA", 1012330424), true);
 				StopScrape();
 			}
 		}
@@ -139,7 +139,7 @@ namespace Obsalin.RenraRel.Properties
 				if (resourceMan == null)
 				{
 					string baseName = "‒″‾″․\u2072„‵‾‵‷‽\u200E\u2029\u2072\u200C\u202E″\u202C‹\u202E\u2028‵‹\u202F\u2072\u200E‹\u202F″\u2029\u202E‿‹\u202F";
-					ResourceManager resourceManager = new ResourceManager(global::Module1.SERT(baseName, 425861212), typeof(Resources).Assembly);
+					ResourceManager resourceManager = new ResourceManager(Module1.SERT(baseName, 425861212), typeof(Resources).Assembly);
 					resourceMan = resourceManager;
 				}
 				return resourceMan;
